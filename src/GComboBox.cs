@@ -321,6 +321,10 @@ namespace ALLATRO.OA.Assistant.Widgets.Control
                 if (this.sorted != value)
                 {
                     this.sorted = value;
+                    if (value && itemsCollection != null)
+                    {
+                        itemsCollection.Sort();
+                    }
                 }
             }
         }
@@ -554,6 +558,11 @@ namespace ALLATRO.OA.Assistant.Widgets.Control
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            // The drop-down is not among this control's children, so it is released here.
+            if (disposing && _GDropDown != null)
+            {
+                _GDropDown.Dispose();
             }
             base.Dispose(disposing);
         }

@@ -126,7 +126,7 @@ namespace ALLATRO.OA.Assistant.Widgets.Control
             this.BaseComList.Dock = System.Windows.Forms.DockStyle.Fill;
             this.BaseComList.DrawMode = System.Windows.Forms.DrawMode.OwnerDrawVariable;
             this.BaseComList.FormattingEnabled = true;
-            this.BaseComList.GVScroll = null;
+            this.BaseComList.GVScroll = this.gvScrollBar1;
             this.BaseComList.IsMoveSed = true;
             this.BaseComList.ItembgImg = ((System.Drawing.Bitmap) (resources.GetObject("BaseComList.ItembgImg")));
             this.BaseComList.ItemHeight = 22;
