@@ -1,7 +1,5 @@
 using System;
 using System.Drawing;
-using System.Drawing.Drawing2D;
-using System.Drawing.Imaging;
 
 namespace ALLATRO.OA.Assistant.Widgets.Class
 {
@@ -28,21 +26,17 @@ namespace ALLATRO.OA.Assistant.Widgets.Class
             int[] sy = { 0, lr.Top, img.Height - lr.Bottom, img.Height };
             int[] dx = { r.Left, r.Left + Math.Min(lr.Left, r.Width / 2), r.Right - Math.Min(lr.Right, r.Width / 2), r.Right };
             int[] dy = { r.Top, r.Top + Math.Min(lr.Top, r.Height / 2), r.Bottom - Math.Min(lr.Bottom, r.Height / 2), r.Bottom };
-            using (ImageAttributes attributes = new ImageAttributes())
+            for (int col = 0; col < 3; col++)
             {
-                // Keeps the stretched middle from blending with pixels outside its slice.
-                attributes.SetWrapMode(WrapMode.TileFlipXY);
-                for (int col = 0; col < 3; col++)
+                for (int row = 0; row < 3; row++)
                 {
-                    for (int row = 0; row < 3; row++)
+                    Rectangle src = Rectangle.FromLTRB(sx[col], sy[row], sx[col + 1], sy[row + 1]);
+                    if (dx[col + 1] > dx[col] && dy[row + 1] > dy[row] && src.Width > 0 && src.Height > 0)
                     {
-                        Rectangle dest = Rectangle.FromLTRB(dx[col], dy[row], dx[col + 1], dy[row + 1]);
-                        int srcWidth = sx[col + 1] - sx[col];
-                        int srcHeight = sy[row + 1] - sy[row];
-                        if (dest.Width > 0 && dest.Height > 0 && srcWidth > 0 && srcHeight > 0)
-                        {
-                            g.DrawImage(img, dest, sx[col], sy[row], srcWidth, srcHeight, GraphicsUnit.Pixel, attributes);
-                        }
+                        // Corners of the target as a parallelogram: Mono's GDI+ copies a slice
+                        // unscaled when a target rectangle keeps one of the slice's sides.
+                        Point[] dest = { new Point(dx[col], dy[row]), new Point(dx[col + 1], dy[row]), new Point(dx[col], dy[row + 1]) };
+                        g.DrawImage(img, dest, src, GraphicsUnit.Pixel);
                     }
                 }
             }
