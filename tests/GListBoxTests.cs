@@ -1,0 +1,75 @@
+using System.Drawing;
+using System.Threading;
+using System.Windows.Forms;
+using ALLATRO.OA.Assistant.Widgets.Control;
+using NUnit.Framework;
+
+namespace ALLATRO.OA.Assistant.Widgets.Tests
+{
+    public class GListBoxTests
+    {
+        [Test]
+        public void PaintsAlternateRowsTheSelectionAndTheHoveredRow()
+        {
+            GListBox list = new GListBox();
+            list.Size = new Size(100, 120);
+            list.Items.AddRange(new object[] { "a", "b", "c", "d" });
+            list.RowBackColor1 = Color.Green;
+            list.RowBackColor2 = Color.Blue;
+            list.ItembgImg = Ui.Frames(16, 24, Color.Red);
+            using (Ui.Show(list))
+            {
+                list.SelectedIndex = 1;
+                list.IsMoveSed = true;
+                Ui.Call(list, "OnMouseMove", Ui.Mouse(50, list.GetItemRectangle(3).Top + 5, MouseButtons.None));
+                using (Bitmap drawn = Ui.Paint(list))
+                {
+                    int x = 90;
+                    Assert.AreEqual(Color.Blue.ToArgb(), drawn.GetPixel(x, list.GetItemRectangle(0).Top + 2).ToArgb());
+                    Assert.AreEqual(Color.Red.ToArgb(), drawn.GetPixel(x, list.GetItemRectangle(1).Top + 2).ToArgb(), "selected");
+                    Assert.AreEqual(Color.Blue.ToArgb(), drawn.GetPixel(x, list.GetItemRectangle(2).Top + 2).ToArgb());
+                    Assert.AreEqual(Color.Red.ToArgb(), drawn.GetPixel(x, list.GetItemRectangle(3).Top + 2).ToArgb(), "hovered");
+                }
+                Ui.Call(list, "OnMouseLeave", System.EventArgs.Empty);
+                using (Bitmap drawn = Ui.Paint(list))
+                {
+                    Assert.AreEqual(Color.Green.ToArgb(), drawn.GetPixel(90, list.GetItemRectangle(3).Top + 2).ToArgb(), "hover ends");
+                }
+            }
+        }
+
+        [Test]
+        public void DrawsItsBorderInBorderColor()
+        {
+            GListBox list = new GListBox();
+            list.Location = new Point(20, 20);
+            list.Size = new Size(100, 100);
+            list.BorderColor = Color.Red;
+            System.Exception thrown = null;
+            ThreadExceptionEventHandler record = delegate(object sender, ThreadExceptionEventArgs e) { thrown = e.Exception; };
+            Application.ThreadException += record;
+            try
+            {
+                using (Form form = Ui.Show(list))
+                {
+                    Thread.Sleep(300);
+                    Application.DoEvents();
+                    Assert.IsNull(thrown);
+                    Point corner = form.PointToScreen(list.Location);
+                    using (Bitmap screen = new Bitmap(1, 1))
+                    {
+                        using (Graphics g = Graphics.FromImage(screen))
+                        {
+                            g.CopyFromScreen(corner.X, corner.Y + 50, 0, 0, new Size(1, 1));
+                        }
+                        Assert.AreEqual(Color.Red.ToArgb(), screen.GetPixel(0, 0).ToArgb());
+                    }
+                }
+            }
+            finally
+            {
+                Application.ThreadException -= record;
+            }
+        }
+    }
+}
