@@ -21,8 +21,12 @@ namespace ALLATRO.OA.Assistant.Widgets.Example
 
             ToolStrip toolStrip = new ToolStrip();
             toolStrip.Renderer = new GToolScriptRenderer();
-            toolStrip.Items.Add(new ToolStripButton(null, Swatch(Color.SteelBlue), Print("toolbar: image button 1")));
-            toolStrip.Items.Add(new ToolStripButton(null, Swatch(Color.IndianRed), Print("toolbar: image button 2")));
+            foreach (Color color in new[] { Color.SteelBlue, Color.IndianRed })
+            {
+                ToolStripButton imageButton = new ToolStripButton(null, Swatch(color), Print("toolbar: image button " + color.Name));
+                imageButton.DisplayStyle = ToolStripItemDisplayStyle.Image;
+                toolStrip.Items.Add(imageButton);
+            }
             toolStrip.Items.Add(new ToolStripSeparator());
             ToolStripButton textButton = new ToolStripButton("Save", Swatch(Color.SeaGreen), Print("toolbar: Save"));
             textButton.DisplayStyle = ToolStripItemDisplayStyle.ImageAndText;
@@ -36,6 +40,9 @@ namespace ALLATRO.OA.Assistant.Widgets.Example
             dropDownButton.DropDownItems.Add(new ToolStripSeparator());
             dropDownButton.DropDownItems.Add("Drop item B", null, Print("toolbar: Drop item B"));
             toolStrip.Items.Add(dropDownButton);
+            // Their menus draw with the toolbar's renderer too, which Mono does not hand on by itself.
+            splitButton.DropDown.Renderer = toolStrip.Renderer;
+            dropDownButton.DropDown.Renderer = toolStrip.Renderer;
 
             GComboBox comboBox = new GComboBox();
             comboBox.Location = new Point(12, 40);

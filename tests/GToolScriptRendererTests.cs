@@ -78,14 +78,17 @@ namespace ALLATRO.OA.Assistant.Widgets.Tests
             ToolStripButton button = new ToolStripButton();
             strip.Items.Add(button);
             renderer.Apply(strip);
-            using (Bitmap drawn = new Bitmap(23, 23))
+            using (Bitmap drawn = new Bitmap(60, 23))
             using (Graphics g = Graphics.FromImage(drawn))
             {
+                // The strip moves the origin to each item before it paints it.
+                g.TranslateTransform(30, 0);
                 renderer.DrawButtonBackground(new ToolStripItemRenderEventArgs(g, button));
-                Assert.AreEqual(0, drawn.GetPixel(11, 11).A, "an idle button draws nothing");
+                Assert.AreEqual(0, drawn.GetPixel(41, 11).A, "an idle button draws nothing");
                 button.Checked = true;
                 renderer.DrawButtonBackground(new ToolStripItemRenderEventArgs(g, button));
-                Assert.AreEqual(Color.Blue.ToArgb(), drawn.GetPixel(11, 11).ToArgb(), "checked draws the second frame");
+                Assert.AreEqual(Color.Blue.ToArgb(), drawn.GetPixel(41, 11).ToArgb(), "checked draws the second frame");
+                Assert.AreEqual(0, drawn.GetPixel(11, 11).A, "at the item, not the strip's origin");
             }
         }
 

@@ -10,9 +10,7 @@ namespace ALLATRO.OA.Assistant.Widgets.Tests
         private static readonly Color[] Middles = { Color.Yellow, Color.Cyan, Color.Magenta };
 
         /// <summary>
-        /// Three 12x12 frames, each an edge colour with a 4x4 middle of its own colour. Mono's
-        /// GDI+ blends a stretched slice with its neighbours by a pixel or so, so the checks keep
-        /// clear of slice seams.
+        /// Three 12x12 frames, each an edge colour with a 4x4 middle of its own colour.
         /// </summary>
         private static Bitmap Skin()
         {
@@ -49,8 +47,10 @@ namespace ALLATRO.OA.Assistant.Widgets.Tests
                 Assert.AreEqual(Color.Green.ToArgb(), drawn.GetPixel(37, 27).ToArgb());
                 Assert.AreEqual(Color.Green.ToArgb(), drawn.GetPixel(20, 1).ToArgb(), "top edge stretches");
                 Assert.AreEqual(Color.Green.ToArgb(), drawn.GetPixel(1, 15).ToArgb(), "left edge stretches");
-                Assert.AreEqual(Color.Cyan.ToArgb(), drawn.GetPixel(10, 10).ToArgb(), "middle stretches");
-                Assert.AreEqual(Color.Cyan.ToArgb(), drawn.GetPixel(30, 20).ToArgb());
+                Assert.AreEqual(Color.Green.ToArgb(), drawn.GetPixel(3, 15).ToArgb(), "margins keep their size");
+                Assert.AreEqual(Color.Cyan.ToArgb(), drawn.GetPixel(4, 4).ToArgb(), "middle stretches");
+                Assert.AreEqual(Color.Cyan.ToArgb(), drawn.GetPixel(35, 25).ToArgb());
+                Assert.AreEqual(Color.Green.ToArgb(), drawn.GetPixel(36, 25).ToArgb());
             }
         }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Drawing.Drawing2D;
 
 namespace ALLATRO.OA.Assistant.Widgets.Class
 {
@@ -31,12 +32,18 @@ namespace ALLATRO.OA.Assistant.Widgets.Class
                 for (int row = 0; row < 3; row++)
                 {
                     Rectangle src = Rectangle.FromLTRB(sx[col], sy[row], sx[col + 1], sy[row + 1]);
-                    if (dx[col + 1] > dx[col] && dy[row + 1] > dy[row] && src.Width > 0 && src.Height > 0)
+                    Rectangle dest = Rectangle.FromLTRB(dx[col], dy[row], dx[col + 1], dy[row + 1]);
+                    if (dest.Width > 0 && dest.Height > 0 && src.Width > 0 && src.Height > 0)
                     {
-                        // Corners of the target as a parallelogram: Mono's GDI+ copies a slice
-                        // unscaled when a target rectangle keeps one of the slice's sides.
-                        Point[] dest = { new Point(dx[col], dy[row]), new Point(dx[col + 1], dy[row]), new Point(dx[col], dy[row + 1]) };
-                        g.DrawImage(img, dest, src, GraphicsUnit.Pixel);
+                        // A scaled texture rather than DrawImage: Mono's GDI+ copies a slice
+                        // unscaled when the target keeps one of its sides, and blends slices with
+                        // their neighbours. Mirrored tiling keeps each slice's edges its own.
+                        using (TextureBrush brush = new TextureBrush(img, WrapMode.TileFlipXY, src))
+                        {
+                            brush.TranslateTransform(dest.X, dest.Y);
+                            brush.ScaleTransform((float)dest.Width / src.Width, (float)dest.Height / src.Height);
+                            g.FillRectangle(brush, dest);
+                        }
                     }
                 }
             }
