@@ -66,7 +66,6 @@ namespace ALLATRO.OA.Assistant.Widgets.Example
             scrollBar.Size = new Size(14, 120);
             scrollBar.BindControl = listBox;
             listBox.GVScroll = scrollBar;
-            listBox.SelectedIndexChanged += delegate { Console.WriteLine("list: selected " + listBox.SelectedItem); };
 
             GContextMenu menu = new GContextMenu();
             menu.Items.Add("Menu item 1", null, Print("menu: Menu item 1"));
