@@ -28,12 +28,12 @@ namespace ALLATRO.OA.Assistant.Widgets.Tests
             return skin;
         }
 
-        private static Bitmap Draw(Rectangle r, int index)
+        private static Bitmap Draw(Rectangle r, int index, int top = 4)
         {
             Bitmap target = new Bitmap(40, 30);
             using (Graphics g = Graphics.FromImage(target))
             {
-                ImageDrawRect.DrawRect(g, Skin(), r, Rectangle.FromLTRB(4, 4, 4, 4), index, 3);
+                ImageDrawRect.DrawRect(g, Skin(), r, Rectangle.FromLTRB(4, top, 4, 4), index, 3);
             }
             return target;
         }
@@ -55,7 +55,7 @@ namespace ALLATRO.OA.Assistant.Widgets.Tests
         }
 
         [Test]
-        public void IndexZeroDrawsNothingAndNarrowTargetsShrinkTheMargins()
+        public void IndexZeroDrawsNothingAndMarginsShrinkToFit()
         {
             using (Bitmap drawn = Draw(new Rectangle(0, 0, 40, 30), 0))
             {
@@ -66,6 +66,11 @@ namespace ALLATRO.OA.Assistant.Widgets.Tests
                 Assert.AreEqual(Color.Blue.ToArgb(), drawn.GetPixel(0, 15).ToArgb());
                 Assert.AreEqual(Color.Blue.ToArgb(), drawn.GetPixel(3, 15).ToArgb());
                 Assert.AreEqual(0, drawn.GetPixel(5, 15).A, "nothing past the target");
+            }
+            using (Bitmap drawn = Draw(new Rectangle(0, 0, 40, 30), 1, 20))
+            {
+                Assert.AreEqual(Color.Red.ToArgb(), drawn.GetPixel(1, 1).ToArgb(), "a margin past the frame is cut to it");
+                Assert.AreEqual(Color.Red.ToArgb(), drawn.GetPixel(38, 28).ToArgb());
             }
         }
 

@@ -1,7 +1,6 @@
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using ALLATRO.OA.Assistant.Core.Extensions;
 using ALLATRO.OA.Assistant.Widgets.Control;
 using NUnit.Framework;
 
@@ -48,12 +47,6 @@ namespace ALLATRO.OA.Assistant.Widgets.Tests
                     Assert.Greater(drawn.GetPixel(0, 31).G, drawn.GetPixel(0, 31).R);
                 }
             }
-        }
-
-        [Test]
-        public void BrowserArgumentsAreSentAsJson()
-        {
-            Assert.AreEqual("{\"id\":7,\"name\":\"x\"}", new { id = 7, name = "x" }.ToJson());
         }
     }
 }

@@ -12,8 +12,8 @@ namespace ALLATRO.OA.Assistant.Widgets.Class
         /// <summary>
         /// img holds totalIndex equal frames side by side. Frame index (1-based) is drawn into r as
         /// a nine-slice: the margins lr.Left, lr.Top, lr.Right and lr.Bottom keep their size and
-        /// the middle stretches. A margin wider than half of r shrinks to that half. An index
-        /// below 1 draws nothing.
+        /// the middle stretches. A margin wider than half of r shrinks to that half, and a slice
+        /// that reaches past the frame is cut to the frame. An index below 1 draws nothing.
         /// </summary>
         public static void DrawRect(Graphics g, Bitmap img, Rectangle r, Rectangle lr, int index, int totalIndex)
         {
@@ -32,6 +32,7 @@ namespace ALLATRO.OA.Assistant.Widgets.Class
                 for (int row = 0; row < 3; row++)
                 {
                     Rectangle src = Rectangle.FromLTRB(sx[col], sy[row], sx[col + 1], sy[row + 1]);
+                    src.Intersect(new Rectangle(frameX, 0, frameWidth, img.Height));
                     Rectangle dest = Rectangle.FromLTRB(dx[col], dy[row], dx[col + 1], dy[row + 1]);
                     if (dest.Width > 0 && dest.Height > 0 && src.Width > 0 && src.Height > 0)
                     {
