@@ -23,6 +23,7 @@ namespace ALLATRO.OA.Assistant.Widgets.Class
             }
             int frameWidth = img.Width / totalIndex;
             int frameX = (index - 1) * frameWidth;
+            Rectangle frame = new Rectangle(frameX, 0, frameWidth, img.Height);
             int[] sx = { frameX, frameX + lr.Left, frameX + frameWidth - lr.Right, frameX + frameWidth };
             int[] sy = { 0, lr.Top, img.Height - lr.Bottom, img.Height };
             int[] dx = { r.Left, r.Left + Math.Min(lr.Left, r.Width / 2), r.Right - Math.Min(lr.Right, r.Width / 2), r.Right };
@@ -32,7 +33,7 @@ namespace ALLATRO.OA.Assistant.Widgets.Class
                 for (int row = 0; row < 3; row++)
                 {
                     Rectangle src = Rectangle.FromLTRB(sx[col], sy[row], sx[col + 1], sy[row + 1]);
-                    src.Intersect(new Rectangle(frameX, 0, frameWidth, img.Height));
+                    src.Intersect(frame);
                     Rectangle dest = Rectangle.FromLTRB(dx[col], dy[row], dx[col + 1], dy[row + 1]);
                     if (dest.Width > 0 && dest.Height > 0 && src.Width > 0 && src.Height > 0)
                     {
