@@ -244,7 +244,8 @@ namespace ALLATRO.OA.Assistant.Widgets.Control
                 if (this._DropDownStyle == ComboBoxStyle.DropDown)
                 {
                     BaseText.Visible = true;
-                    BaseText.MaxLength = BaseText.Text.Length;
+                    // The text box's own default length, so longer text can still be typed.
+                    BaseText.MaxLength = 32767;
                 }
                 // With the text box hidden, the text drawn in OnPaint is what the user sees.
                 if (_DropDownStyle == ComboBoxStyle.DropDownList)
@@ -403,7 +404,7 @@ namespace ALLATRO.OA.Assistant.Widgets.Control
                 // Text is centred vertically plus one pixel. With Height 24 and a measured height
                 // of 16.5: (int)7.5 = 7, 7 / 2 = 3, + 1 = 4. The width leaves 23 pixels on the
                 // right.
-                g.DrawString(Text, Font, new SolidBrush(Color.Black),
+                g.DrawString(Text, Font, Brushes.Black,
                     new Rectangle(3, (int)(this.Height - sf.Height) / 2 + 1, Width - 23, 16));
 
             base.OnPaint(e);
@@ -538,10 +539,7 @@ namespace ALLATRO.OA.Assistant.Widgets.Control
         }
         protected void OnSelectedValueChanged(EventArgs e)
         {
-            if (selectedIndex > -1)
-            {
-                Text = Convert.ToString(Items[selectedIndex]);
-            }
+            // Raised for typed text too, so the text is left as it is.
             if (this.SelectedValueChanged != null)
             {
                 this.SelectedValueChanged(this, EventArgs.Empty);

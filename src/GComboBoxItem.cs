@@ -28,10 +28,15 @@ namespace ALLATRO.OA.Assistant.Widgets.Control
         }
 
         /// <summary>
-        /// The box gets the text and index before it is asked to close.
+        /// The box gets the text and index before it is asked to close. A list left with no
+        /// selection changes nothing.
         /// </summary>
         private void BaseComList_SelectedValueChanged(object sender, EventArgs e)
         {
+            if (this.BaseComList.SelectedItem == null)
+            {
+                return;
+            }
             this.box.Text = this.BaseComList.SelectedItem.ToString();
             this.box.SelectedIndex = this.BaseComList.SelectedIndex;
             this.box.GDropDownClose();
@@ -42,7 +47,7 @@ namespace ALLATRO.OA.Assistant.Widgets.Control
             if (this.box.Items != null)
             {
                 this.BaseComList.Items.Clear();
-                foreach (string current in this.box.Items)
+                foreach (object current in this.box.Items)
                 {
                     this.BaseComList.Items.Add(current);
                 }
@@ -63,9 +68,9 @@ namespace ALLATRO.OA.Assistant.Widgets.Control
                 {
                     this.Width = this.box.Width;
                 }
-                // Index 0 is never pushed to the list, and any exception while setting the index
-                // is ignored, leaving the list's selection as it was.
-                if (this.box.SelectedIndex != 0)
+                // No selection (-1) is not pushed to the list, and any exception while setting the
+                // index is ignored, leaving the list's selection as it was.
+                if (this.box.SelectedIndex != -1)
                 {
                     try
                     {

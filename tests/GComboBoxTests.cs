@@ -98,6 +98,8 @@ namespace ALLATRO.OA.Assistant.Widgets.Tests
                 CollectionAssert.AreEqual(new[] { "two", "three" }, DropDownList(box).Items);
                 box.Items.Clear();
                 Assert.AreEqual(0, DropDownList(box).Items.Count);
+                box.Items.Add(3);
+                CollectionAssert.AreEqual(new object[] { 3 }, DropDownList(box).Items, "items of any type");
             }
         }
 
@@ -126,6 +128,18 @@ namespace ALLATRO.OA.Assistant.Widgets.Tests
                     Assert.IsTrue(differs, "the chosen text is drawn");
                 }
             }
+        }
+
+        [Test]
+        public void TypingAfterASelectionKeepsTheTypedText()
+        {
+            GComboBox box = Combo("Beijing", "Shanghai");
+            box.SelectedIndex = 1;
+            box.DropDownStyle = ComboBoxStyle.DropDown;
+            TextBox text = box.Controls.OfType<TextBox>().Single();
+            Assert.Greater(text.MaxLength, box.Text.Length, "longer text can be typed");
+            text.AppendText(" East");
+            Assert.AreEqual("Shanghai East", box.Text);
         }
 
         [Test]
