@@ -171,6 +171,8 @@ namespace ALLATRO.OA.Assistant.Widgets.Control
             {
                 this.GVScroll.Maximum = Items.Count;
                 this.GVScroll.ThumbHeight = Math.Abs(this.Height / this.ItemHeight);
+                // Items added or removed since the last resize show or hide the bar here.
+                this.GVScroll.Visible = this.Height <= Items.Count * this.ItemHeight;
             }
             
           
@@ -203,9 +205,8 @@ namespace ALLATRO.OA.Assistant.Widgets.Control
                     txtflags |= TextFormatFlags.RightToLeft;
                     txtflags |= TextFormatFlags.Right;
                 }
-                // When DisplayMember is set, each item must be a DataRowView; any other item type
-                // makes this cast throw InvalidCastException.
-                String itemtext = String.IsNullOrEmpty(this.DisplayMember) ? Items[i].ToString() : Convert.ToString(((System.Data.DataRowView)Items[i])[this.DisplayMember]);
+                // When DisplayMember is set, GetItemText reads that member from an item of any type.
+                String itemtext = String.IsNullOrEmpty(this.DisplayMember) ? Items[i].ToString() : GetItemText(Items[i]);
                 // SelectedIndices is tested rather than SelectedIndex, so every selected row is
                 // highlighted when multiple selection is on.
                 if (SelectedIndices.Contains(i))
@@ -241,8 +242,8 @@ namespace ALLATRO.OA.Assistant.Widgets.Control
             if (GVScroll != null)
             {
                 // The bar is hidden only when all rows fit with room to spare. With 10 items at 22
-                // it stays visible at Height 220 and is hidden at 221. This check runs only on
-                // resize, not when items are added.
+                // it stays visible at Height 220 and is hidden at 221. OnPaint checks again when
+                // items are added.
                 if (this.Height > Items.Count * this.ItemHeight)
                 {
                     this.GVScroll.Visible = false;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
@@ -35,6 +36,50 @@ namespace ALLATRO.OA.Assistant.Widgets.Tests
                 {
                     Assert.AreEqual(Color.Green.ToArgb(), drawn.GetPixel(90, list.GetItemRectangle(3).Top + 2).ToArgb(), "hover ends");
                 }
+            }
+        }
+
+        [Test]
+        public void DrawsTheDisplayMemberOfPlainObjects()
+        {
+            GListBox byMember = new GListBox();
+            byMember.Size = new Size(100, 50);
+            byMember.Items.Add(new KeyValuePair<string, int>("alpha", 1));
+            byMember.DisplayMember = "Key";
+            GListBox byText = new GListBox();
+            byText.Size = byMember.Size;
+            byText.Items.Add("alpha");
+            using (Bitmap member = Ui.Paint(byMember))
+            using (Bitmap text = Ui.Paint(byText))
+            {
+                for (int x = 0; x < member.Width; x++)
+                {
+                    for (int y = 0; y < member.Height; y++)
+                    {
+                        Assert.AreEqual(text.GetPixel(x, y), member.GetPixel(x, y));
+                    }
+                }
+            }
+        }
+
+        [Test]
+        public void TheBoundBarShowsOnceAddedItemsOutgrowTheList()
+        {
+            GListBox list = new GListBox();
+            GVScrollBar bar = new GVScrollBar();
+            list.GVScroll = bar;
+            bar.BindControl = list;
+            list.Size = new Size(100, 100);
+            bar.Location = new Point(100, 0);
+            using (Ui.Show(list, bar))
+            {
+                Assert.IsFalse(bar.Visible);
+                for (int i = 0; i < 10; i++)
+                {
+                    list.Items.Add(i);
+                }
+                Application.DoEvents();
+                Assert.IsTrue(bar.Visible);
             }
         }
 
