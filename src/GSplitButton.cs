@@ -220,8 +220,8 @@ namespace ALLATRO.OA.Assistant.Widgets.Control
         }
 
         /// <summary>
-        /// A release anywhere outside the left rectangle, even outside the control, takes the
-        /// right-zone branch.
+        /// A release in the control outside the left rectangle takes the right-zone branch; a
+        /// release outside the control clicks neither zone.
         /// </summary>
         protected override void OnMouseUp(MouseEventArgs e)
         {
@@ -237,7 +237,7 @@ namespace ALLATRO.OA.Assistant.Widgets.Control
                             LeftOnClick(this);
                         }
                     }
-                    else
+                    else if (ClientRectangle.Contains(e.X, e.Y))
                     {
                         if (RightOnClick != null)
                         {
@@ -267,7 +267,7 @@ namespace ALLATRO.OA.Assistant.Widgets.Control
                             _ConMenuStrip.Show(this, new Point(0, Height + 2));
                         }
                     }
-                    else
+                    else if (ClientRectangle.Contains(e.X, e.Y))
                     {
                         if (RightOnClick != null)
                         {
@@ -385,10 +385,11 @@ namespace ALLATRO.OA.Assistant.Widgets.Control
             if (RightToLeft == RightToLeft.Yes)
                 sF.FormatFlags |= StringFormatFlags.DirectionRightToLeft;
 
-            // Brush is created and disposed on each paint.
+            // Brush and format are created and disposed on each paint.
             brush = new SolidBrush(this.ForeColor);
             graphics.DrawString(Text, Font, brush, tR, sF);
             brush.Dispose();
+            sF.Dispose();
         }
 
         /// <summary>

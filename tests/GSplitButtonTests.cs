@@ -39,6 +39,9 @@ namespace ALLATRO.OA.Assistant.Widgets.Tests
 
                 Ui.Call(button, "OnMouseUp", Ui.Mouse(30, 10, MouseButtons.Right));
                 Assert.AreEqual(2, clicks.Count, "only the left button clicks");
+                Ui.Call(button, "OnMouseUp", Ui.Mouse(200, 10));
+                Assert.AreEqual(2, clicks.Count, "a release off the button clicks nothing");
+                Assert.IsFalse(button.ConMenuStrip.Visible);
             }
         }
 
@@ -57,6 +60,8 @@ namespace ALLATRO.OA.Assistant.Widgets.Tests
                 Ui.Call(button, "OnMouseUp", Ui.Mouse(30, 10));
                 CollectionAssert.AreEqual(new[] { "left", "right" }, clicks);
                 Assert.IsFalse(button.ConMenuStrip.Visible);
+                Ui.Call(button, "OnMouseUp", Ui.Mouse(30, 50));
+                Assert.AreEqual(2, clicks.Count, "a release off the button clicks nothing");
             }
         }
 
