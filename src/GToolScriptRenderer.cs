@@ -301,6 +301,8 @@ namespace ALLATRO.OA.Assistant.Widgets.Control
                     Rectangle rightRect = button.DropDownButtonBounds;
                     g = e.Graphics;
 
+                    // Removed first, so each paint leaves the button with one handler.
+                    button.MouseMove -= itemmousemove;
                     button.MouseMove +=new System.Windows.Forms.MouseEventHandler(itemmousemove);
 
                     // Left half: 1 on hover while the main part is not pressed, 3 when it is

@@ -1,4 +1,6 @@
+using System.ComponentModel;
 using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
 using ALLATRO.OA.Assistant.Widgets.Control;
 using NUnit.Framework;
@@ -90,6 +92,23 @@ namespace ALLATRO.OA.Assistant.Widgets.Tests
                 Assert.AreEqual(Color.Blue.ToArgb(), drawn.GetPixel(41, 11).ToArgb(), "checked draws the second frame");
                 Assert.AreEqual(0, drawn.GetPixel(11, 11).A, "at the item, not the strip's origin");
             }
+        }
+
+        [Test]
+        public void RepaintingASplitButtonKeepsOneMouseMoveHandler()
+        {
+            GToolScriptRenderer renderer = new GToolScriptRenderer();
+            ToolStripSplitButton split = new ToolStripSplitButton();
+            new ToolStrip().Items.Add(split);
+            using (Bitmap drawn = new Bitmap(60, 23))
+            using (Graphics g = Graphics.FromImage(drawn))
+            {
+                renderer.DrawSplitButton(new ToolStripItemRenderEventArgs(g, split));
+                renderer.DrawSplitButton(new ToolStripItemRenderEventArgs(g, split));
+            }
+            EventHandlerList events = (EventHandlerList)typeof(Component).GetProperty("Events", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(split, null);
+            object mouseMove = typeof(ToolStripItem).GetField("MouseMoveEvent", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            Assert.AreEqual(1, events[mouseMove].GetInvocationList().Length);
         }
 
         [Test]
