@@ -121,6 +121,10 @@ namespace ALLATRO.OA.Assistant.Widgets.Control
             get { return _BackImage; }
             set
             {
+                if (_IsGif)
+                {
+                    System.Drawing.ImageAnimator.StopAnimate(_BackImage, new EventHandler(OnFrameChanged));
+                }
                 _BackImage = value;
                 // Evaluated once per assignment; it decides both whether hovering animates the
                 // image and how DrawBackground places it.
@@ -159,6 +163,8 @@ namespace ALLATRO.OA.Assistant.Widgets.Control
 
 
             e.Graphics.DrawImage(VirtualC, ClientRectangle);
+            g.Dispose();
+            VirtualC.Dispose();
             // Raises Paint after the custom drawing, so handlers draw on top of it.
             base.OnPaint(e);
         }
@@ -267,6 +273,7 @@ namespace ALLATRO.OA.Assistant.Widgets.Control
                 System.Drawing.ImageAnimator.Animate(_BackImage, new EventHandler(OnFrameChanged));
             }
             Invalidate();
+            base.OnMouseEnter(e);
         }
 
         protected override void OnMouseLeave(EventArgs e)
@@ -292,6 +299,10 @@ namespace ALLATRO.OA.Assistant.Widgets.Control
             if (disposing && components != null)
             {
                 components.Dispose();
+            }
+            if (disposing && _IsGif)
+            {
+                System.Drawing.ImageAnimator.StopAnimate(_BackImage, new EventHandler(OnFrameChanged));
             }
             base.Dispose(disposing);
         }

@@ -41,7 +41,10 @@ namespace ALLATRO.OA.Assistant.Widgets.Tests
                     Assert.AreEqual(Color.Blue.ToArgb(), drawn.GetPixel(34, 31).ToArgb());
                     Assert.Greater(drawn.GetPixel(0, 31).R, drawn.GetPixel(0, 31).G);
                 }
+                bool entered = false;
+                head.MouseEnter += delegate { entered = true; };
                 Ui.Call(head, "OnMouseEnter", System.EventArgs.Empty);
+                Assert.IsTrue(entered, "MouseEnter is raised");
                 using (Bitmap drawn = Ui.Paint(head))
                 {
                     Assert.Greater(drawn.GetPixel(0, 31).G, drawn.GetPixel(0, 31).R);
