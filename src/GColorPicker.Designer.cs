@@ -86,7 +86,6 @@ namespace ALLATRO.OA.Assistant.Widgets.Control
         private void OnMouseEnterPanel(object sender, EventArgs e)
         {
             DrawPanel(sender, 1);
-            _selectedColor = ((Panel)sender).BackColor;
         }
 
         /// <summary>
@@ -139,9 +138,9 @@ namespace ALLATRO.OA.Assistant.Widgets.Control
         private void DrawPanel(object sender, byte state)
         {
             Panel panel = (Panel)sender;
-            Graphics g = panel.CreateGraphics();
             if (state != 0)
             {
+                Graphics g = panel.CreateGraphics();
                 Pen lightPen, darkPen;
                 if (state == 3)
                 {
@@ -187,7 +186,8 @@ namespace ALLATRO.OA.Assistant.Widgets.Control
         /// <param name="e"></param>
         private void OnPanelPaint(object sender, PaintEventArgs e)
         {
-            DrawPanel(sender, 0);
+            // The selected swatch gets its border back; the others draw nothing more.
+            DrawPanel(sender, sender == selectname ? (byte)2 : (byte)0);
         }
 
         protected override void Dispose(bool disposing)
