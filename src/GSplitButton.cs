@@ -167,8 +167,8 @@ namespace ALLATRO.OA.Assistant.Widgets.Control
             {
                 // With ISsplit.Left the first SplLength pixels count as the left zone, and the
                 // rest is the right zone.
-                Rectangle RButton = new Rectangle(0, 0, _SplLength, Height);
-                if (RButton.Contains(e.X, e.Y))
+                Rectangle LButton = new Rectangle(0, 0, _SplLength, Height);
+                if (LButton.Contains(e.X, e.Y))
                 {
                     state = State.LeftMouseOver;
                 }
@@ -203,8 +203,8 @@ namespace ALLATRO.OA.Assistant.Widgets.Control
             }
             else
             {
-                Rectangle RButton = new Rectangle(0, 0, _SplLength, Height);
-                if (RButton.Contains(e.X, e.Y))
+                Rectangle LButton = new Rectangle(0, 0, _SplLength, Height);
+                if (LButton.Contains(e.X, e.Y))
                 {
                     state = State.LeftMouseDown;
                     _LeftFocus = 1;
@@ -253,8 +253,8 @@ namespace ALLATRO.OA.Assistant.Widgets.Control
                 }
                 else
                 {
-                    Rectangle RButton = new Rectangle(0, 0, _SplLength, Height);
-                    if (RButton.Contains(e.X, e.Y))
+                    Rectangle LButton = new Rectangle(0, 0, _SplLength, Height);
+                    if (LButton.Contains(e.X, e.Y))
                     {
                         if (LeftOnClick != null)
                         {
@@ -294,8 +294,8 @@ namespace ALLATRO.OA.Assistant.Widgets.Control
             // BackImg.
             int drawState = (int)state;
 
-            // Focus replaces the normal and hover frames with frame 4 (LeftFocus) or 7
-            // (RightFocus). Pressed frames keep priority.
+            // Focus replaces the normal and hover frames with the LeftFocus or RightFocus frame.
+            // Pressed frames keep priority.
             if (_IsTabFocus && Focused)
             {
                 if (state != State.LeftMouseDown && state != State.RightMouseDown)
@@ -303,11 +303,11 @@ namespace ALLATRO.OA.Assistant.Widgets.Control
 
                     if (_LeftFocus == 1)
                     {
-                        drawState = 4;
+                        drawState = (int)State.LeftFocus;
                     }
                     else
                     {
-                        drawState = 7;
+                        drawState = (int)State.RightFocus;
                     }
                 }
             }
@@ -333,8 +333,8 @@ namespace ALLATRO.OA.Assistant.Widgets.Control
             catch { }
 
             Image image = null;
-            Size sizef = Size.Empty;
-            Size size = Size.Empty;
+            Size textSize = Size.Empty;
+            Size imageSize = Size.Empty;
 
             // Image takes precedence over ImageList. An ImageIndex of -1 means no list image.
             if (Image != null)
@@ -344,8 +344,8 @@ namespace ALLATRO.OA.Assistant.Widgets.Control
 
             if (image != null)
             {
-                size.Width = image.Width;
-                size.Height = image.Height;
+                imageSize.Width = image.Width;
+                imageSize.Height = image.Height;
             }
 
             using (StringFormat stringFormat = new StringFormat())
@@ -353,19 +353,19 @@ namespace ALLATRO.OA.Assistant.Widgets.Control
                 stringFormat.HotkeyPrefix = System.Drawing.Text.HotkeyPrefix.Show;
                 // Measured with the same hotkey prefix mode used for drawing, so an '&' is counted
                 // the same way. Ceiling rounds up so the aligned rectangle does not clip the text.
-                SizeF sizeF = graphics.MeasureString(Text, Font, new SizeF((float)clientRectangle.Width, (float)clientRectangle.Height), stringFormat);
-                sizef = Size.Ceiling(sizeF);
+                SizeF sizeF = graphics.MeasureString(Text, Font, new SizeF(clientRectangle.Width, clientRectangle.Height), stringFormat);
+                textSize = Size.Ceiling(sizeF);
             }
 
             // 4-pixel inset on each side for image and text. An 83x22 button gives a 75x14 area at
             // (4,4).
             clientRectangle.Inflate(-4, -4);
             // A zero width or height means there is no image to draw.
-            if ((size.Width * size.Height) != 0)
+            if ((imageSize.Width * imageSize.Height) != 0)
             {
                 Rectangle iR = clientRectangle;
-                iR = Class.ImageDrawRect.HAlignWithin(size, iR, ImageAlign);
-                iR = Class.ImageDrawRect.VAlignWithin(size, iR, ImageAlign);
+                iR = Class.ImageDrawRect.HAlignWithin(imageSize, iR, ImageAlign);
+                iR = Class.ImageDrawRect.VAlignWithin(imageSize, iR, ImageAlign);
 
                 // Disabled buttons draw the image greyed against BackColor.
                 if (!Enabled)
@@ -375,8 +375,8 @@ namespace ALLATRO.OA.Assistant.Widgets.Control
             }
 
             Rectangle tR = clientRectangle;
-            tR = Class.ImageDrawRect.HAlignWithin(sizef, tR, TextAlign);
-            tR = Class.ImageDrawRect.VAlignWithin(sizef, tR, TextAlign);
+            tR = Class.ImageDrawRect.HAlignWithin(textSize, tR, TextAlign);
+            tR = Class.ImageDrawRect.VAlignWithin(textSize, tR, TextAlign);
 
             StringFormat sF = new StringFormat();
             sF.HotkeyPrefix = System.Drawing.Text.HotkeyPrefix.Show;
@@ -406,7 +406,7 @@ namespace ALLATRO.OA.Assistant.Widgets.Control
             LeftMouseDown,
             /// <summary>
             /// LeftFocus and RightFocus are never assigned to state. They are reached only through
-            /// drawState 4 and 7.
+            /// drawState in OnPaint.
             /// </summary>
             LeftFocus,
             RightMouseOver,
