@@ -46,7 +46,7 @@ namespace ALLATRO.OA.Assistant.Widgets.Control
         private void BuildPalette()
         {
             //计算每个颜色方块间的间距
-            byte size = 12;
+            byte width = 12;
             byte height = 12;
             byte margin = 1;
             byte spaceLeft = 5;             //第一个颜色块左边空白
@@ -56,13 +56,13 @@ namespace ALLATRO.OA.Assistant.Widgets.Control
             for (int i = 0; i < max; i++)
             {
                 panel[i] = new Panel();
-                panel[i].Height = size;
-                panel[i].Width = height;
+                panel[i].Width = width;
+                panel[i].Height = height;
                 panel[i].Location = new Point(left, top);
                 this.Controls.Add(panel[i]);
-                if (left < 16 * (size + margin))
+                if (left < 16 * (width + margin))
                 {
-                    left += size + margin;
+                    left += width + margin;
                 }
                 else
                 {
