@@ -12,7 +12,6 @@ namespace ALLATRO.OA.Assistant.Widgets.Control
     public class GToolScriptRenderer : ToolStripRenderer
     {
         ToolStripSet ToolTableSet;
-        Graphics g;
         Bitmap _TopBgImg;
         Bitmap _TSDbgImg;
         Bitmap _MbgImg;
@@ -21,7 +20,7 @@ namespace ALLATRO.OA.Assistant.Widgets.Control
         /// Shared state index for the DrawRect calls; each render method sets it before use, so no
         /// value carries over between items.
         /// </summary>
-        int i;
+        int stateIndex;
         public GToolScriptRenderer()
         {
             init(ToolScriptSizeMode.small);
@@ -123,21 +122,21 @@ namespace ALLATRO.OA.Assistant.Widgets.Control
                 }
                 if (item is ToolStripSplitButton)
                 {
-                    ToolStripSplitButton toolstrip = item as ToolStripSplitButton;
-                    toolstrip.AutoSize = false;
+                    ToolStripSplitButton splitButton = item as ToolStripSplitButton;
+                    splitButton.AutoSize = false;
                     // Here the test is inverted: split buttons without text get the wide width,
                     // and ones with text keep their current width less 5.
-                    if (toolstrip.DisplayStyle != ToolStripItemDisplayStyle.ImageAndText)
+                    if (splitButton.DisplayStyle != ToolStripItemDisplayStyle.ImageAndText)
                     {
-                        toolstrip.Width = ToolTableSet._tSpBtnw;
+                        splitButton.Width = ToolTableSet._tSpBtnw;
                     }
                     else
                     {
-                        toolstrip.Width -= 5;
+                        splitButton.Width -= 5;
                     }
                     // 12 pixels, the same arrow width this renderer uses for drop-down buttons.
-                    toolstrip.DropDownButtonWidth = 12;
-                    foreach (ToolStripItem item2 in toolstrip.DropDownItems)
+                    splitButton.DropDownButtonWidth = 12;
+                    foreach (ToolStripItem item2 in splitButton.DropDownItems)
                     {
                         if (item2 is ToolStripMenuItem)
                         {
@@ -219,14 +218,13 @@ namespace ALLATRO.OA.Assistant.Widgets.Control
         }
         protected override void OnRenderToolStripBackground(ToolStripRenderEventArgs e)
         {
-            ToolStrip toolStrip = e.ToolStrip;
-            Graphics graphics1 = e.Graphics;
+            Graphics graphics = e.Graphics;
             Rectangle affectedBounds = e.AffectedBounds;
             // Drop-down menus get an image background with a 30-pixel left part, which the
             // separator offset in OnRenderSeparator matches.
             if (e.ToolStrip is ToolStripDropDownMenu)
             {
-                ImageDrawRect.DrawRect(graphics1, _TSDbgImg, affectedBounds, System.Drawing.Rectangle.FromLTRB(30, 3, 3, 3), 1, 1);
+                ImageDrawRect.DrawRect(graphics, _TSDbgImg, affectedBounds, System.Drawing.Rectangle.FromLTRB(30, 3, 3, 3), 1, 1);
             }
             // Runs for every strip. The built-in modes pass Color.Transparent, and an alpha-0 fill
             // leaves the pixels unchanged, so the image above stays visible; an opaque custom
@@ -238,26 +236,26 @@ namespace ALLATRO.OA.Assistant.Widgets.Control
         }
         protected override void OnRenderButtonBackground(ToolStripItemRenderEventArgs e)
         {
-                bool flag = (e.Item as ToolStripButton).Checked;
+                bool isChecked = (e.Item as ToolStripButton).Checked;
                 // A pressed button under the pointer and a checked button share index 2. A pressed
                 // button with the pointer moved off falls through to the checked test.
                 if (e.Item.Pressed && e.Item.Selected)
                 {
-                    i = 2;
+                    stateIndex = 2;
                 }
                 else if (e.Item.Selected)
                 {
-                    i = 1;
+                    stateIndex = 1;
                 }
-                else if (flag)
+                else if (isChecked)
                 {
-                    i = 2;
+                    stateIndex = 2;
                 }
                 else
                 {
-                    i = 0;
+                    stateIndex = 0;
                 }
-                ImageDrawRect.DrawRect(e.Graphics, ToolTableSet._toolBtnimg, new Rectangle(Point.Empty, e.Item.Size), Rectangle.FromLTRB(5, 15, 5, 5), i, 2);
+                ImageDrawRect.DrawRect(e.Graphics, ToolTableSet._toolBtnimg, new Rectangle(Point.Empty, e.Item.Size), Rectangle.FromLTRB(5, 15, 5, 5), stateIndex, 2);
         }
         protected override void OnRenderDropDownButtonBackground(ToolStripItemRenderEventArgs e)
         {
@@ -270,21 +268,21 @@ namespace ALLATRO.OA.Assistant.Widgets.Control
                     DrawArrow(new ToolStripArrowRenderEventArgs(e.Graphics, e.Item, arrowRect, Color.Black, ArrowDirection.Down));
                     if (e.Item.Selected && !e.Item.Pressed)
                     {
-                        i = 1;
+                        stateIndex = 1;
                     }
                     else if (e.Item.Pressed)
                     {
-                        i = 2;
+                        stateIndex = 2;
                     }
                     else if (e.Item.Selected)
                     {
-                        i = 2;
+                        stateIndex = 2;
                     }
                     else
                     {
-                        i = 0;
+                        stateIndex = 0;
                     }
-                    ImageDrawRect.DrawRect(e.Graphics, ToolTableSet._toolDropDownBtnimg, new Rectangle(Point.Empty, e.Item.Size), Rectangle.FromLTRB(10, 10, 10, 10), i, 2);
+                    ImageDrawRect.DrawRect(e.Graphics, ToolTableSet._toolDropDownBtnimg, new Rectangle(Point.Empty, e.Item.Size), Rectangle.FromLTRB(10, 10, 10, 10), stateIndex, 2);
                 }
         }
         protected override void OnRenderSplitButtonBackground(ToolStripItemRenderEventArgs e)
@@ -299,8 +297,6 @@ namespace ALLATRO.OA.Assistant.Widgets.Control
                     Rectangle leftRect = new Rectangle(button.ButtonBounds.Location, new Size(button.ButtonBounds.Width + 1, button.ButtonBounds.Height));
 
                     Rectangle rightRect = button.DropDownButtonBounds;
-                    g = e.Graphics;
-
                     // Removed first, so each paint leaves the button with one handler.
                     button.MouseMove -= itemmousemove;
                     button.MouseMove +=new System.Windows.Forms.MouseEventHandler(itemmousemove);
@@ -362,24 +358,24 @@ namespace ALLATRO.OA.Assistant.Widgets.Control
             // Centers the arrow image in the item, using integer division: a 6-wide item and a
             // 4-wide image give x = 1. The offset goes negative when the image is wider than the
             // item.
-            g.DrawImage(img, (e.Item.Size.Width - ToolTableSet._toolArrowpic.Width) / 2, (e.Item.Size.Height - ToolTableSet._toolArrowpic.Height) / 2, ToolTableSet._toolArrowpic.Width, ToolTableSet._toolArrowpic.Height);
+            g.DrawImage(img, (e.Item.Size.Width - img.Width) / 2, (e.Item.Size.Height - img.Height) / 2, img.Width, img.Height);
             if (e.Item.Pressed && e.Item.Selected)
             {
-                i = 2;
+                stateIndex = 2;
             }
             else if (e.Item.Pressed)
             {
-                i = 2;
+                stateIndex = 2;
             }
             else if (e.Item.Selected)
             {
-                i = 1;
+                stateIndex = 1;
             }
             else
             {
-                i = 0;
+                stateIndex = 0;
             }
-            ImageDrawRect.DrawRect(e.Graphics, ToolTableSet._toolArrowimg, new Rectangle(Point.Empty, e.Item.Size), System.Drawing.Rectangle.FromLTRB(0, 0, 0, 0), i, 2);
+            ImageDrawRect.DrawRect(e.Graphics, ToolTableSet._toolArrowimg, new Rectangle(Point.Empty, e.Item.Size), System.Drawing.Rectangle.FromLTRB(0, 0, 0, 0), stateIndex, 2);
         }
         protected override void OnRenderArrow(ToolStripArrowRenderEventArgs e)
         {
