@@ -137,8 +137,8 @@ namespace ALLATRO.OA.Assistant.Widgets.Control
         {
             // Everything is drawn on an off-screen bitmap the size of the control, then copied to
             // the screen in one DrawImage call.
-            Image VirtualC = new Bitmap(Width, Height);
-            var g = Graphics.FromImage(VirtualC);
+            Image buffer = new Bitmap(Width, Height);
+            var g = Graphics.FromImage(buffer);
             g.SmoothingMode = SmoothingMode.AntiAlias;
             g.InterpolationMode = InterpolationMode.HighQualityBicubic;
             g.PixelOffsetMode = PixelOffsetMode.HighQuality;
@@ -150,7 +150,7 @@ namespace ALLATRO.OA.Assistant.Widgets.Control
             // With the default 69x63 size this gives an outer rectangle of 0,0,68,62.
             r.Width -= 1;
             r.Height -= 1;
-            Drawborder(g, new Rectangle(r.X, r.Y, r.Width, r.Height), ThisState == State.None ? _OutsideborderColor : _OutsideborderColorHover, false);
+            Drawborder(g, r, ThisState == State.None ? _OutsideborderColor : _OutsideborderColorHover, false);
 
             // Each border shrinks by 2 and moves in by 1, so it sits one pixel inside the previous
             // one: middle 1,1,66,60, inner 2,2,64,58.
@@ -162,13 +162,13 @@ namespace ALLATRO.OA.Assistant.Widgets.Control
             Drawborder(g, new Rectangle(r.X + 2, r.Y + 2, r.Width, r.Height), ThisState == State.None ? _InsideborderColor : _InsideborderColorHover, false);
 
 
-            e.Graphics.DrawImage(VirtualC, ClientRectangle);
+            e.Graphics.DrawImage(buffer, ClientRectangle);
             g.Dispose();
-            VirtualC.Dispose();
+            buffer.Dispose();
             // Raises Paint after the custom drawing, so handlers draw on top of it.
             base.OnPaint(e);
         }
-        private void Drawborder(Graphics g, Rectangle rect, Color borderColor, bool bgture)
+        private void Drawborder(Graphics g, Rectangle rect, Color borderColor, bool fill)
         {
             using (var pt = RoundRect(rect, _CornerRadius, _CornerRadius, _CornerRadius, _CornerRadius))
             {
@@ -177,12 +177,11 @@ namespace ALLATRO.OA.Assistant.Widgets.Control
                     g.DrawPath(p, pt);
 
                 }
-                if (bgture)
+                if (fill)
                 {
                     using (SolidBrush b = new SolidBrush(borderColor))
                     {
                         g.FillPath(b, pt);
-                        b.Dispose();
                     }
                 }
             }
@@ -211,18 +210,17 @@ namespace ALLATRO.OA.Assistant.Widgets.Control
             return gp;
         }
 
-        private void DrawBackground(Graphics g, Rectangle rect, Color bgColor,bool bgture)
+        private void DrawBackground(Graphics g, Rectangle rect, Color bgColor,bool fill)
         {
             using (GraphicsPath bgpath = RoundRect(rect, _CornerRadius, _CornerRadius, _CornerRadius, _CornerRadius))
             {
                 SetClip(g, rect);
-                if (bgture)
+                if (fill)
                 {
                     using (SolidBrush _b = new SolidBrush(Color.White))
                     {
                         g.FillPath(_b, RoundRect(new Rectangle(rect.X, rect.Y, rect.Width - 1, rect.Height - 1),
                             _CornerRadius, _CornerRadius, _CornerRadius, _CornerRadius));
-                        _b.Dispose();
                     }
                 }
 
