@@ -17,10 +17,6 @@ namespace ALLATRO.OA.Assistant.Widgets.Control
         /// 绘图对象
         /// </summary>
         Graphics g;
-        /// <summary>
-        /// 控件矩形区域
-        /// </summary>
-        Rectangle Rec;
 
         /// <summary>
         /// 选中项背景
@@ -181,8 +177,6 @@ namespace ALLATRO.OA.Assistant.Widgets.Control
             #region 绘制列表
             //绘图对象
              g = e.Graphics;
-            //控件矩形区域
-             Rec = this.ClientRectangle;
 
           
             #region Items
@@ -211,7 +205,7 @@ namespace ALLATRO.OA.Assistant.Widgets.Control
                 // highlighted when multiple selection is on.
                 if (SelectedIndices.Contains(i))
                 {
-                    ImageDrawRect.DrawRect(g, _ItembgImg, new System.Drawing.Rectangle(textRectangle.X, textRectangle.Y, textRectangle.Width, textRectangle.Height ), System.Drawing.Rectangle.FromLTRB(4, 10, 4, 10), 1, 1);
+                    ImageDrawRect.DrawRect(g, _ItembgImg, textRectangle, System.Drawing.Rectangle.FromLTRB(4, 10, 4, 10), 1, 1);
                     TextRenderer.DrawText(e.Graphics, itemtext, Font, textRectangle, _SelectedColor, txtflags);
                 }
                 else
@@ -224,7 +218,7 @@ namespace ALLATRO.OA.Assistant.Widgets.Control
                 if (MouseSelectedIndex == i && IsMoveSed)
                 {
                     //绘制鼠标滑过背景
-                    ImageDrawRect.DrawRect(g, _ItembgImg, new System.Drawing.Rectangle(textRectangle.X, textRectangle.Y, textRectangle.Width, textRectangle.Height), System.Drawing.Rectangle.FromLTRB(4, 10, 4, 10), 1, 1);
+                    ImageDrawRect.DrawRect(g, _ItembgImg, textRectangle, System.Drawing.Rectangle.FromLTRB(4, 10, 4, 10), 1, 1);
                     TextRenderer.DrawText(e.Graphics, itemtext, Font, textRectangle, _SelectedColor, txtflags);
                 }
             }
