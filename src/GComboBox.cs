@@ -77,7 +77,7 @@ namespace ALLATRO.OA.Assistant.Widgets.Control
         /// Set once the drop-down exists. It is never cleared here, so the drop-down is built only
         /// once.
         /// </summary>
-        private bool _InPosChanged = false;
+        private bool _IsDropDownCreated = false;
         private bool _IsDropDownShow = false;
 
         private bool sorted;
@@ -423,10 +423,10 @@ namespace ALLATRO.OA.Assistant.Widgets.Control
             {
                 // The first click builds the drop-down and shows it 22 pixels down. Later clicks
                 // toggle between showing and hiding the same instance.
-                if (_InPosChanged == false)
+                if (_IsDropDownCreated == false)
                 {
                     _IsDropDownShow = true;
-                    _InPosChanged = true;
+                    _IsDropDownCreated = true;
                     //初始化
                    _GComboBoxItem = new GComboBoxItem(this);
                     _GDropDown = new GDropDown(_GComboBoxItem);
