@@ -8,7 +8,7 @@ namespace ALLATRO.OA.Assistant.Widgets.Control
     public class ToolStripSet
     {
         /// <summary>
-        //默认按钮的背景
+        /// 默认按钮的背景
         /// </summary>
         public Bitmap _toolBtnimg;
         /// <summary>
@@ -56,7 +56,7 @@ namespace ALLATRO.OA.Assistant.Widgets.Control
         /// </summary>
         public Color _bgcolor;
         /// <summary>
-        /// 初始化一个一个新的要求的图片数据的类
+        /// 初始化一个新的要求的图片数据的类
         /// </summary>
         /// <param name="bt1">默认按钮的背景</param>
         /// <param name="bt2">分隔按钮按下的背景</param>
